@@ -1,0 +1,96 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Spawns bugs from the static list into the field sprite's bounds and keeps the shared count and
+/// pause flag.
+/// </summary>
+public class BugSpawning : MonoBehaviour
+{
+    public static bool bugCaught = false;
+    public static bool pauseSpawning = false;
+
+    public static bool inPlains = true;
+    static string[] bugPlains;
+    static string[] bugDesert;
+    static string[] bugs;
+
+
+    [Tooltip("Spawns every x seconds")]
+    public int spawnRate = 5;
+    public int maxBug = 10;
+    public static Vector2 maxBounds, minBounds;
+    public static int bugNumber;
+    float time;
+    private bool notLoading = true;
+
+    public static SpriteRenderer sr;
+
+    void Awake()
+    {
+        // sr is static, so bug movement and hand clamping read the bounds of the last spawner to
+        // wake.
+        sr = GetComponent<SpriteRenderer>();
+        // So the lower lures do not go over bugs
+        sr.sortingOrder = 0;
+    }
+
+    void Start()
+    {
+        StartCoroutine(bugSpawning());
+        bugNumber = 0;
+        maxBounds = sr.bounds.max;
+        minBounds = sr.bounds.min;
+    }
+
+
+    IEnumerator bugSpawning()
+    {
+        while (notLoading)
+        {
+            yield return new WaitForSeconds(MinigameRegion.GameLoadBuffer);
+            notLoading = false;
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // The check uses <=, so the count can reach maxBug + 1; the next attempt waits 3 seconds
+        // regardless of spawnRate.
+        if (Time.time >= time && bugNumber <= maxBug && !pauseSpawning)
+        {
+            if (Random.value < .9f)
+            {
+                SpawnBug();
+                bugNumber++;
+            }
+
+            time = Time.time + 3f;
+        }
+    }
+
+    void SpawnBug()
+    {
+        GameObject obj;
+        // Requires ChangeBugs to have supplied a non-empty list; null or empty throws.
+        obj = Resource.CreateResource(bugs[Random.Range(0, bugs.Length)]); 
+
+        obj.AddComponent<BugMovement>();
+        obj.AddComponent<CircleCollider2D>();
+        obj.AddComponent<AudioSource>();
+        Animator anim = obj.AddComponent<Animator>();
+        // The animator is looked up by the ingredient's file name under the bugs folder.
+        anim.runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Items/WorldIngredients/Bugs/" + Ingredient.GetFileName(obj.GetComponent<Resource>().ID));
+
+        obj.layer = 11;
+        obj.transform.position = new Vector2(Random.Range(minBounds.x, maxBounds.x), Random.Range(minBounds.y, maxBounds.y));
+    }
+
+    public static void ChangeBugs(string[] bugs)
+    {
+        BugSpawning.bugs = bugs;
+    }
+}
