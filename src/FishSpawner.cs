@@ -119,8 +119,8 @@ public class FishSpawner : MonoBehaviour
 
             FishBehavior newFishBehavior;
 
-            // Any tier other than Easy or Medium gets the hard behaviour.
-            if (FishModel.Tier == IngredientTier.Easy)
+            // Any tier other than Low or Medium gets the hard behaviour.
+            if (FishModel.Tier == IngredientTier.Low)
             {
                 newFishBehavior = newFish.AddComponent<EasyFishBehavior>();
             }

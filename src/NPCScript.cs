@@ -65,9 +65,9 @@ public class NPCScript : MonoBehaviour
     public void StartTalking() {
         // Handle reactions to main characters
         if(Npc.name == "Maya" || Npc.name == "Penn" || Npc.name == "Calvin" || Npc.name == "Sao") {
-            // The reaction is skipped while saltyValue is still Initial, even if spice or
+            // The reaction is skipped while saltyValue is still Hungry, even if spice or
             // sweetness has changed.
-            if(Npc.saltyValue != NPC.SaltyAmount.Initial) {
+            if(Npc.saltyValue != NPC.SaltyAmount.Hungry) {
                 // Create string
                 string line;
 

@@ -1,0 +1,9 @@
+/// <summary>
+/// Ingredient quality. Dish adds the value plus one per ingredient, so Low still counts 1.
+/// </summary>
+public enum IngredientTier
+{
+    Low,
+    Medium,
+    High
+}
