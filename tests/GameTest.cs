@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -8,13 +9,16 @@ using Object = UnityEngine.Object;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Plays the host's part through the example's scenes; each test loads its scene afresh.</summary>
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
     protected GameTest()
     {
         Scenes.Register();
         Host.Errors.Clear();
     }
+
+    /// <summary>No script threw along the way (the stand-in logs it and goes on, as Unity does).</summary>
+    public virtual void Dispose() => Assert.Empty(Host.Errors);
 
     /// <summary>Loads Main as New Game does and runs its first frames.</summary>
     protected static void LoadMain()
