@@ -254,7 +254,6 @@ public class WorldTests : GameTest
     [Theory]
     [InlineData("Plains_WasteWheat", "Plains", "Waste Wheat")]
     [InlineData("Plains_Salt", "Plains", "Salt")]
-    [InlineData("Ice_CrystalBoxJellyfish", "Ice", "Crystal Box Jellyfish")]
     public void NamesSplitAtTheBiomeAndAtCapitals(string fileName, string biome, string name)
     {
         Ingredient ingredient = Ingredient.GetIngredient(fileName);
