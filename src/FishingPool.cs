@@ -32,7 +32,7 @@ public static class FishingPool
         // ForestRiver2 gives each fish a one in five chance.
         pools.Add(FishingPoolType.ForestRiver2,     new[] { "Forest_BrownTrout", "Forest_Mudscale", "Forest_RedNosedSalmon", "Forest_Slimescale", "Forest_GlowingTrout" });
 
-        pools.Add(FishingPoolType.DesertPool,       new[] { "Desert_CallousCatfish", "Desert_DryTrout", "Desert_RadioactiveFish", "Desert_Sandfish", "Desert_Sweetscale" });
+        pools.Add(FishingPoolType.DesertPool,       new[] { "Desert_CallousCatfish", "Desert_DryTrout", "Desert_RadioactiveFish", "Desert_SandFish", "Desert_Sweetscale" });
 
         FishingPools = pools;
     }
