@@ -46,6 +46,20 @@ public class InventorySlot : MonoBehaviour
 
     public void SetItem(Dish dish)
     {
+        if (!Occupied)
+        {
+            Occupied = true;
+            if (image == null)
+            {
+                Init();
+            }
+            image.sprite = dish.Sprite;
+            icon.SetActive(true);
+        }
+        else
+        {
+            Debug.Log("Item Slot: " + transform.parent.name + " " + name + " is occupied.");
+        }
     }
 
     /// <summary>
