@@ -29,6 +29,10 @@ public static class Scenes
         "None", "bug walking", "bug running", "squish bug"
     };
 
+    /// <summary>Dish bowls, Resources/Items/Bowls/Bowl_&lt;tier colour&gt;&lt;flavour&gt;, as blank sprites.</summary>
+    private static readonly string[] BowlColours = { "Green", "Purple", "Blue" };
+    private static readonly string[] BowlFlavours = { "All", "Sweet", "Spicy", "Salty", "SpicySalty", "SweetSalty", "SweetSpicy" };
+
     public static GameObject NpcPrefab { get; private set; }
     private static GameObject ingredientItem, characterItem;
     private static bool registered;
@@ -42,6 +46,9 @@ public static class Scenes
         registered = true;
         foreach (string sound in SoundNames)
             Host.AddAsset("Sounds/" + sound, Clip(sound, 0.5f));
+        foreach (string colour in BowlColours)
+            foreach (string flavour in BowlFlavours)
+                Host.AddAsset("Items/Bowls/Bowl_" + colour + flavour, new Sprite { name = "Bowl_" + colour + flavour });
         BuildPrefabs();
         SceneManager.sceneLoaded += (scene, mode) =>
         {
