@@ -20,8 +20,8 @@ public class UICharacterItem : MonoBehaviour
 
     void Start()
     {
-        descriptionBox = GameObject.Find("Canvas/JournalPanel/Background/Description").gameObject;
-        Description = descriptionBox.GetComponentInChildren<Text>();
+        descriptionBox = GameObject.Find("Canvas").transform.Find("JournalPanel/Background/Description").gameObject;
+        Description = descriptionBox.GetComponentInChildren<Text>(true);
     }
 
     void Update()
