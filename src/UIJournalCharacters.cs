@@ -37,6 +37,7 @@ public class UIJournalCharacters : MonoBehaviour
             UICharacterItem c = thing.GetComponent<UICharacterItem>();
             c.npcName = n.name;
             c.npc = Resources.Load<Sprite>("Sprites/NPCs/NPC_" + n.spriteId);
+            c.character = n;
             // Entries alternate between columns: indices 0, 2, 4 go left and 1, 3, 5 go right.
             if (inc % 2 == 0)
             {
