@@ -43,7 +43,6 @@ public class UICharacterItem : MonoBehaviour
             Name.text = "Name: ?";
             NPC.sprite = unknown;
             Likeness.text = "Happiness: ?";
-            Description.text = "???";
         }
     }
 
