@@ -51,8 +51,7 @@ public class UICharacterItem : MonoBehaviour
         descriptionBox.SetActive(true);
         if (character.haveMet)
         {
-            // Appends to the existing text, so opening the description repeatedly stacks the
-            // lines.
+            Description.text = "";
             foreach (string Bark in character.lastBark)
             {
                 Description.text += Bark + "\n";
