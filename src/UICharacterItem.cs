@@ -20,8 +20,8 @@ public class UICharacterItem : MonoBehaviour
 
     void Start()
     {
-        descriptionBox = GameObject.Find("Canvas/JournalPanel/Background/Description").gameObject;
-        Description = descriptionBox.GetComponentInChildren<Text>();
+        descriptionBox = GameObject.Find("Canvas").transform.Find("JournalPanel/Background/Description").gameObject;
+        Description = descriptionBox.GetComponentInChildren<Text>(true);
     }
 
     void Update()
@@ -43,7 +43,6 @@ public class UICharacterItem : MonoBehaviour
             Name.text = "Name: ?";
             NPC.sprite = unknown;
             Likeness.text = "Happiness: ?";
-            Description.text = "???";
         }
     }
 
@@ -52,8 +51,7 @@ public class UICharacterItem : MonoBehaviour
         descriptionBox.SetActive(true);
         if (character.haveMet)
         {
-            // Appends to the existing text, so opening the description repeatedly stacks the
-            // lines.
+            Description.text = "";
             foreach (string Bark in character.lastBark)
             {
                 Description.text += Bark + "\n";
