@@ -27,8 +27,6 @@ namespace UnityEngine.SceneManagement
 
         public string name => data?.name;
         public bool isLoaded => data != null && data.loaded;
-
-        public bool IsValid() => isLoaded;
     }
 
     public class AsyncOperation : YieldInstruction { }
