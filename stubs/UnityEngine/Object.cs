@@ -67,7 +67,6 @@ namespace UnityEngine
             foreach (GameObject go in Engine.objects)
             {
                 if (!go.IsLive) continue;
-                if (go is T g) found.Add(g);
                 foreach (Component c in go.components)
                     if (c is T t && !c.destroyed) found.Add(t);
             }
