@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -11,6 +12,9 @@ using Object = UnityEngine.Object;
 /// <summary>Plays the host's part through the example's scenes; each test loads its scene afresh.</summary>
 public abstract class GameTest : IDisposable
 {
+    /// <summary>Where SaveAndLoad writes the game.</summary>
+    protected static readonly string SaveFile = Path.Combine(Application.persistentDataPath, "GameData.json");
+
     protected GameTest()
     {
         Scenes.Register();

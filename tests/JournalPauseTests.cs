@@ -211,11 +211,10 @@ public class JournalPauseTests : GameTest
         Scenes.Press(KeyCode.Escape);
         Assert.NotNull(GameObject.Find("Canvas/PausePanel"));
 
-        string file = Path.Combine(Application.persistentDataPath, "GameData.json");
-        File.Delete(file);
+        File.Delete(SaveFile);
         SaveAndLoad.data.GetMainNpc("Sao").happinessLevel = 2;
         pause.OnSaveExit();
-        Assert.Equal(JsonUtility.ToJson(SaveAndLoad.data), File.ReadAllText(file));
+        Assert.Equal(JsonUtility.ToJson(SaveAndLoad.data), File.ReadAllText(SaveFile));
         Scenes.Frames(1);
         Assert.Equal("TitleScene", SceneManager.GetActiveScene().name);
     }

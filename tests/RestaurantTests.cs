@@ -11,7 +11,6 @@ using Random = UnityEngine.Random;
 /// <summary>A day at the restaurant in the example's Main: people, cooking, serving, talking, cutscenes.</summary>
 public class RestaurantTests : GameTest
 {
-    private static readonly string SaveFile = Path.Combine(Application.persistentDataPath, "GameData.json");
     private static readonly string[] Fruits = { "Plains_FalseFruit", "Plains_EggFruit", "Plains_FuzzyFruit" };
 
     /// <summary>Fresh people and the first day, the same on every run.</summary>

@@ -7,8 +7,6 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-    private static readonly string SaveFile = Path.Combine(Application.persistentDataPath, "GameData.json");
-
     private static Button LoadTitle()
     {
         SceneManager.LoadScene("TitleScene");
