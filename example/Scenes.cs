@@ -15,8 +15,8 @@ public static class Scenes
     #region Fields
     public const float FrameTime = 0.02f;
 
-    /// <summary>Ingredients the food region scatters and the placed items.</summary>
-    public static readonly string[] FoodNames = { "Plains_FalseFruit", "Plains_EggFruit", "Plains_Starflower", "Plains_Salt" };
+    /// <summary>Ingredients the food region scatters.</summary>
+    public static readonly string[] FoodNames = { "Plains_FalseFruit", "Plains_EggFruit", "Plains_Starflower" };
     public static readonly string[] BugNames = { "Forest_Butterfly", "Forest_SmallBeetle", "Forest_MediumBeetle", "Forest_WalkingStick" };
     public const string AnimalName = "Plains_Chicken";
 
@@ -33,8 +33,7 @@ public static class Scenes
     private static readonly string[] BowlColours = { "Green", "Purple", "Blue" };
     private static readonly string[] BowlFlavours = { "All", "Sweet", "Spicy", "Salty", "SpicySalty", "SweetSalty", "SweetSpicy" };
 
-    public static GameObject NpcPrefab { get; private set; }
-    private static GameObject ingredientItem, characterItem;
+    private static GameObject npcPrefab, ingredientItem, characterItem;
     private static bool registered;
     #endregion
 
@@ -147,8 +146,8 @@ public static class Scenes
     #region Prefabs
     private static void BuildPrefabs()
     {
-        NpcPrefab = Asset("Prefabs/Base NPC", "Base NPC");
-        Npc(NpcPrefab);
+        npcPrefab = Asset("Prefabs/Base NPC", "Base NPC");
+        Npc(npcPrefab);
 
         foreach (string food in FoodNames)
             Item(Asset("Prefabs/Ingredients/" + food, food), food);
@@ -318,7 +317,7 @@ public static class Scenes
         BuildCanvas(inventory);
 
         GameObject food = Area("FoodRegion", null, 8, -8, 4, 4);
-        Add<FoodSpawningRegion>(food, f => { f.spawnRatePerDay = 3; f.resources = new[] { FoodNames[0], FoodNames[1], FoodNames[2] }; });
+        Add<FoodSpawningRegion>(food, f => { f.spawnRatePerDay = 3; f.resources = FoodNames; });
         Item(Make("Plains_FalseFruit", null, -2, 0), "Plains_FalseFruit");
         Item(Make("Plains_Salt", null, 4, 0), "Plains_Salt");
 
@@ -333,7 +332,7 @@ public static class Scenes
         GameObject spawning = Make("NPCSpawningRegion", null, 0, -5);
         var spawnPoints = new GameObject[4];
         for (int i = 0; i < 4; i++) spawnPoints[i] = Make("NPCSpawn" + i, spawning.transform, i * 3 - 4.5f, 0);
-        Add<NPCSpawningRegion>(spawning, s => s.npcPrefab = NpcPrefab);
+        Add<NPCSpawningRegion>(spawning, s => s.npcPrefab = npcPrefab);
         Field(spawning.GetComponent<NPCSpawningRegion>(), "spawnLoc", spawnPoints);
 
         GameObject animals = Make("AnimalSpawner", null, -10, -10);
