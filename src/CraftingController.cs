@@ -31,9 +31,7 @@ public class CraftingController : InventoryController
     /// </summary>
     public void CraftDish()
     {
-        // Only the array length is checked, not whether slots are filled, so a Dish can be built
-        // from null entries.
-        if (Inventory.Length != NUM_REQ_ING)
+        if (GetNumItems() != NUM_REQ_ING)
         {
             return;
         }

@@ -16,10 +16,10 @@ public class EventSpawnNpc : EventBase
             npcInstance = GetNpc(name);
         }
         GameObject obj = Instantiate(Resources.Load<GameObject>("Prefabs/Base NPC"), spawnPos == null ? Vector3.zero : spawnPos.position, Quaternion.identity);
+        obj.GetComponent<NPCScript>().Init(npcInstance);
         // The object is named after the field even when the NPC is generic, so dialogue and
         // movement can find it by that name.
         obj.name = name;
-        obj.GetComponent<NPCScript>().Init(npcInstance);
         Transform cutsceneTrans = GetComponentInParent<Cutscene>().transform;
         obj.transform.SetParent(cutsceneTrans, true);
     }

@@ -251,8 +251,14 @@ public class RestaurantTests : GameTest
         EnterRestaurant();
         Find<TastingController>().MoveToCooking();
         var crafter = Find<CraftingController>();
-        for (int i = 0; i < 3; i++) crafter.AddIngredient(Inventory.RemoveIngredient(i), i);
+        for (int i = 0; i < 2; i++) crafter.AddIngredient(Inventory.RemoveIngredient(i), i);
+        crafter.CraftDish();
+        Assert.Equal(2, crafter.GetNumItems());
+        Assert.True(crafter.gameObject.activeSelf);
+        Assert.Null(Find<Cutscene>());
+        Assert.All(People, p => Assert.Equal(0, p.Npc.happinessLevel));
 
+        crafter.AddIngredient(Inventory.RemoveIngredient(2), 2);
         crafter.CraftDish();
         Assert.All(crafter.Inventory, Assert.Null);
         Assert.False(crafter.gameObject.activeSelf);
@@ -450,6 +456,26 @@ public class RestaurantTests : GameTest
         Assert.Equal(1, finished);
         Assert.True(visitor == null);
         Assert.Equal(Color.clear, fade.color);
+        Assert.True(Walks());
+    }
+
+    [Fact]
+    public void AGenericPersonSpawnedUnderTheFieldsNameIsMovedByThatName()
+    {
+        NewGame();
+        GameObject asset = Scenes.CutsceneAsset("Dialogue/Cutscenes/Guest/Cutscene", cutscene =>
+        {
+            GameObject walk = Scenes.Make("Path", cutscene.transform);
+            Scenes.Make("Point0", walk.transform, -12, -14);
+            Scenes.Make("Point1", walk.transform, -10, -14);
+            Scenes.Add<EventSpawnNpc>(cutscene, e => { e.name = "Guest"; e.generic = true; });
+            Scenes.Add<EventMove>(cutscene, e => { e.entity = "Guest"; e.start = walk; e.totalTime = 0.5f; });
+        });
+
+        Object.Instantiate(asset).GetComponent<Cutscene>().Play();
+        Assert.NotNull(GameObject.Find("Guest").GetComponent<NPCScript>());
+        RunCutscene();
+        Assert.Null(Find<Cutscene>());
         Assert.True(Walks());
     }
     #endregion
