@@ -46,9 +46,9 @@ public class BasicConversation : MonoBehaviour
             path += "Generic";
         }
 
-        // Each line of the TextAsset is one option. A trailing newline leaves an empty option,
-        // which would fail in ParseAddLine.
-        convoStrings = new List<string>(Resources.Load<TextAsset>(path).text.Split('\n'));
+        // Each line of the TextAsset is one option; empty lines, such as after a trailing newline,
+        // are no option.
+        convoStrings = new List<string>(Resources.Load<TextAsset>(path).text.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries));
         npc.lastBark = convoStrings;
         string option = GetRandomLine();
 

@@ -14,12 +14,12 @@ public class EventDialogue : EventBase
 		// after the number.
 		string cutscenePath = string.Concat(new object[] { "Dialogue/Cutscenes/", cutsceneName, "/", dialogueNumber });
 		TextAsset script = Resources.Load<TextAsset>(cutscenePath);
-		string[] lines = script.text.Split('\n');
+		string[] lines = script.text.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 
 		foreach (string line in lines) {
-			// Each line must be "name:speed:text". A line with fewer than three parts, including a
-			// trailing empty line, throws on blocks[2]. Any colon inside the text cuts the text
-			// off at that colon.
+			// Each line must be "name:speed:text"; empty lines, such as after a trailing newline,
+			// are skipped. A line with fewer than three parts throws on blocks[2]. Any colon inside
+			// the text cuts the text off at that colon.
 			string[] blocks = line.Split(':');
 			string npcName = blocks[0].Trim();
 			Sprite portrait = null;

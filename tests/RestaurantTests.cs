@@ -388,6 +388,30 @@ public class RestaurantTests : GameTest
     }
 
     [Fact]
+    public void ABarkOrCutsceneFileEndingInANewlineSaysEveryLineAndNoEmptyOne()
+    {
+        NewGame();
+        NPCScript main = MainPerson;
+        main.Npc.happinessLevel = 9;
+        Host.AddAsset($"Dialogue/Bark/{main.name}/9", new TextAsset(main.name + ":1:Back again?\n"));
+        main.StartTalking();
+        Assert.Equal(new[] { main.name + ":1:Back again?" }, main.Npc.lastBark);
+        Assert.Equal("Back again?", SayAll());
+        Scenes.Press(KeyCode.Space);
+
+        Host.AddAsset("Dialogue/Cutscenes/Trailing/0", new TextAsset("Maya:1:Hello\nPenn:2:Bye\n"));
+        GameObject asset = Scenes.CutsceneAsset("Dialogue/Cutscenes/Trailing/Cutscene", c => Scenes.Add<EventDialogue>(c, e => e.cutsceneName = "Trailing"));
+        Object.Instantiate(asset).GetComponent<Cutscene>().Play();
+        Assert.Equal("Hello", SayAll());
+        Scenes.Press(KeyCode.Space);
+        Assert.Equal("Bye", SayAll());
+        Scenes.Press(KeyCode.Space);
+        Assert.False(Box.Showing);
+        RunCutscene();
+        Assert.True(Walks());
+    }
+
+    [Fact]
     public void DialogueTypesOutWithVoiceAndSpaceCompletesAdvancesAndCloses()
     {
         NewGame();
