@@ -12,13 +12,11 @@ public class EnvironmentalEntity : MonoBehaviour {
 			// Sorts by the collider's offset point instead of the pivot, so lower objects draw in
 			// front.
 			float colliderBottomY = transform.position.y + coll.offset.y;
-			// The 500 offset keeps the value positive before it is negated. Example: y = 1.5 gives
-			// -50150.
-			sr.sortingOrder = (int)(((colliderBottomY + 500) * -100));
+			// The order stays within Unity's 16-bit range for y between about -327 and 327.
+			// Example: y = 1.5 gives -150.
+			sr.sortingOrder = (int)(colliderBottomY * -100);
 		} else {
-			// This branch casts to int before multiplying, so y is truncated and sorting steps by
-			// whole units of 100.
-			sr.sortingOrder = (int)(transform.position.y + 500) * -100;
+			sr.sortingOrder = (int)(transform.position.y * -100);
 		}
 	}
 }

@@ -61,7 +61,7 @@ public class EventMove : EventBase {
         if(sr != null){
             // Uses the sprite's bottom edge with the same formula as the scenery so the entity
             // sorts correctly among them.
-            sr.sortingOrder = (int)(entityTrans.position.y - (sr.size.y / 2) + 500) * -100;
+            sr.sortingOrder = (int)((entityTrans.position.y - (sr.size.y / 2)) * -100);
         }
 
         if (entityAnim != null) {

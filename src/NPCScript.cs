@@ -21,10 +21,9 @@ public class NPCScript : MonoBehaviour
     {
         basic = FindObjectOfType<BasicConversation>();
         uiDialogue = FindObjectOfType<UIDialogue>();
-        // Sorting order comes from the spawn height, so NPCs lower on screen draw in front. The
-        // cast happens after adding 500, so for y = 2.7 the order is (int)502.7 * -100 = -50200.
-        // It is set once in Awake and does not follow later movement.
-        GetComponent<SpriteRenderer>().sortingOrder = (int)(transform.position.y + 500) * -100;
+        // Sorting order comes from the spawn height, so NPCs lower on screen draw in front: for
+        // y = 2.7 the order is -270. It is set once in Awake and does not follow later movement.
+        GetComponent<SpriteRenderer>().sortingOrder = (int)(transform.position.y * -100);
     }
 
     #endregion

@@ -42,8 +42,8 @@ public class PlayerMovement : MonoBehaviour
         // Manage Sorting
         float lowestPoint = transform.position.y + playerCollider.offset.y;
         // Lower y means a higher sortingOrder, so things lower on screen draw in front. Example: y
-        // = 2 gives (502) * -100 = -50200, and y = 1 gives -50100.
-        sr.sortingOrder = (int)((lowestPoint + 500f) * -100f);
+        // = 2 gives -200, and y = 1 gives -100.
+        sr.sortingOrder = (int)(lowestPoint * -100f);
 
         // Act on Axis input
         horizontal = Input.GetAxisRaw("Horizontal");

@@ -46,7 +46,7 @@ public class WorldTests : GameTest
         var animator = Player.GetComponent<Animator>();
         var renderer = Player.GetComponent<SpriteRenderer>();
         Transform camera = GameObject.Find("Main Camera").transform;
-        Assert.Equal(-49920, renderer.sortingOrder);
+        Assert.Equal(80, renderer.sortingOrder);
 
         Walk(1, 0, 10);
         AssertAt(0.6f, 0, Player.transform.position);
@@ -56,7 +56,7 @@ public class WorldTests : GameTest
 
         Walk(0, -1, 10);
         AssertAt(0.6f, -0.6f, Player.transform.position);
-        Assert.Equal(-49866, renderer.sortingOrder);
+        Assert.Equal(133, renderer.sortingOrder); // (int) truncates (-0.54 - 0.8) * -100 = 133.99...
         Assert.True(animator.GetBool("moving"));
 
         movement.Freeze();
@@ -384,8 +384,8 @@ public class WorldTests : GameTest
     }
 
     [Theory]
-    [InlineData(true, -50120)]
-    [InlineData(false, -50100)]
+    [InlineData(true, -120)]
+    [InlineData(false, -170)]
     public void SceneryDrawsByTheBottomOfItsColliderOrByItsWholeHeight(bool collider, int order)
     {
         LoadMain();

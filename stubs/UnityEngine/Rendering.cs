@@ -20,7 +20,9 @@ namespace UnityEngine
         public Sprite sprite;
         public Color color = Color.white;
         public bool flipX;
-        public int sortingOrder;
+        /// <summary>Unity keeps the order in 16 bits: a value beyond that range is clamped.</summary>
+        public int sortingOrder { get => order; set => order = System.Math.Clamp(value, short.MinValue, short.MaxValue); }
+        [SerializeField] private int order;
         public string sortingLayerName = "Default";
         public Vector2 size = Vector2.one;
 
