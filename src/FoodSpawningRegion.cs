@@ -9,6 +9,7 @@ public class FoodSpawningRegion : MonoBehaviour
     public string[] resources;
 
     private const string INGREDIENT_PATH = "Prefabs/Ingredients/";
+    private const int MAX_SPAWN_ATTEMPTS = 100;
     private SpriteRenderer sr;
 
     private void Awake()
@@ -29,15 +30,22 @@ public class FoodSpawningRegion : MonoBehaviour
             Vector2 randPosition = new Vector2(Random.Range(min.x, max.x), Random.Range(min.y, max.y));
             Debug.Log(string.Format("Checking Spawn for {0}. Placing at {1}.", newIngredient.name, randPosition));
 
-            // Draws new points until one overlaps nothing on Default or Interactable; if the whole
-            // area is taken this loops forever.
+            // Draws new points until one overlaps nothing on Default or Interactable; if none is
+            // found in MAX_SPAWN_ATTEMPTS draws, the ingredient is not placed.
             Collider2D overlapCollider = Physics2D.OverlapBox(randPosition, Vector2.one / 5, 1, LayerMask.GetMask("Default", "Interactable"));
 
-            while (overlapCollider != null)
+            int attempts = 1;
+            while (overlapCollider != null && attempts < MAX_SPAWN_ATTEMPTS)
             {
                 randPosition = new Vector2(Random.Range(min.x, max.x), Random.Range(min.y, max.y));
 
                 overlapCollider = Physics2D.OverlapBox(randPosition, Vector2.one / 5, 1, LayerMask.GetMask("Default", "Interactable"));
+                attempts++;
+            }
+            if (overlapCollider != null)
+            {
+                Destroy(newIngredient);
+                continue;
             }
             newIngredient.transform.position = randPosition;
         }

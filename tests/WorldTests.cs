@@ -323,6 +323,16 @@ public class WorldTests : GameTest
         Assert.Equal(2, spots.Length);
         Assert.All(spots, p => Assert.InRange(p.x, 51.7f, 52));
         Assert.True(Math.Abs(spots[0].y - spots[1].y) > 0.6f);
+
+        // No free spot at all: the region gives up and places nothing.
+        blocker.GetComponent<BoxCollider2D>().size = new Vector2(5, 5);
+        GameObject full = Scenes.Make("Full", null, 50, 50);
+        full.SetActive(false);
+        Scenes.Add<SpriteRenderer>(full, sr => sr.size = new Vector2(4, 4));
+        Scenes.Add<FoodSpawningRegion>(full, f => { f.spawnRatePerDay = 1; f.resources = new[] { "Plains_Starflower" }; });
+        full.SetActive(true);
+        Scenes.Frames(1);
+        Assert.Equal(0, full.transform.childCount);
     }
     #endregion
 
