@@ -20,6 +20,7 @@ public class UIItemIndicator : MonoBehaviour
         if(uiII != null)
         {
             Destroy(this.gameObject);
+            return;
         }
         else
         {

@@ -193,6 +193,8 @@ public class WorldTests : GameTest
     public void InteractPicksUpTheFacedItemsAndTDropsTheSelectedOne()
     {
         LoadMain();
+        // A second indicator that wakes gives way to the first.
+        Object.Instantiate(GameObject.Find("ItemIndicator"));
         Walk(-1, 0, 10);
         Scenes.Press("Interact");
 
