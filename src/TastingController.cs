@@ -19,11 +19,13 @@ public class TastingController : InventoryController
     public void Taste()
     {
         // Three items are required in the player's inventory, but this component's own Inventory
-        // is the one iterated. Null slots would throw on InventorySprite.
+        // is the one iterated. Empty slots have nothing to taste.
         if (GameObject.Find("Player").GetComponent<InventoryController>().GetNumItems() >= 3)
         {
             foreach (Ingredient ingredient in Inventory)
             {
+                if (ingredient == null)
+                    continue;
                 uiDialogue.AddLine("", ingredient.InventorySprite, EDialogueSpeed.Fast, GetIngredientLine(ingredient), AudioName.None);
                 uiDialogue.Play();
             }

@@ -178,6 +178,8 @@ public class RestaurantTests : GameTest
         Give("Forest_Caterpillar", Fruits[0], Fruits[1]);
         Enter(GameObject.Find("RestaurantDoorTrigger"), Player);
         var taster = Find<TastingController>();
+        taster.Taste();
+        Assert.False(Box.Showing);
         Scenes.Press("Interact");
         Tap("InventoryVertical", 1);
         Scenes.Press("Interact");
