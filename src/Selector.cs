@@ -117,12 +117,16 @@ public class Selector : MonoBehaviour
         inventoryBars.Remove(inventoryBar);
         inventories.Remove(inventory);
         locationSet = false;
-        // If a bar before the current one is removed, barIndex now points one bar later, or past
-        // the end of the list.
+        // Removing the current bar resets the cursor; removing one before it keeps the cursor on
+        // its bar.
         if (index == barIndex)
         {
             barIndex = 0;
             invIndex = 0;
+        }
+        else if (index < barIndex)
+        {
+            barIndex--;
         }
     }
 

@@ -244,6 +244,13 @@ public class RestaurantTests : GameTest
         Assert.Equal(new[] { "Plains_EggFruit", "Plains_FalseFruit", "Plains_FuzzyFruit", null, null }, Names(Inventory));
         Assert.True(bar[0].Occupied && bar[1].Occupied);
         Assert.False(selector.Find("Icon").gameObject.activeSelf);
+
+        // The bar before the selected one goes: the selection stays on its bar.
+        Tap("InventoryVertical", 1);
+        Inventory.invUI.gameObject.SetActive(false);
+        Scenes.Frames(1);
+        Assert.Equal("0,0", At());
+        Assert.True(Selector.IsCurrentlyInventoryBar(Find<TastingController>()));
     }
 
     [Fact]
