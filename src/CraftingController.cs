@@ -53,8 +53,8 @@ public class CraftingController : InventoryController
             uiDialogue.AddLine("", dish.Sprite, EDialogueSpeed.Fast, "You made some " + dish.Name + "!", AudioName.None);
             uiDialogue.Play();
 
-            // Serving happens right away, while the cooking cutscene and dialogue are only queued.
-            ServeDish();
+            // Serving waits for the cooking cutscene to end, so the player stays frozen through it.
+            cutscene.finishCutscene += ServeDish;
 
             gameObject.SetActive(false);
         }

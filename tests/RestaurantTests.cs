@@ -272,15 +272,18 @@ public class RestaurantTests : GameTest
         Assert.All(crafter.Inventory, Assert.Null);
         Assert.False(crafter.gameObject.activeSelf);
         Assert.NotNull(Find<Cutscene>());
-        Assert.All(People, p => Assert.Equal(1, p.Npc.happinessLevel));
         Assert.Equal("You made some Calming Caramel Salad!", SayAll());
         Assert.Equal("Bowl_GreenSweet", Box.transform.Find("Panel/Panel/Portrait").GetComponent<Image>().sprite.name);
+        Scenes.Press(KeyCode.Space);
+        Assert.False(Walks());
+        Assert.NotNull(Find<Cutscene>());
 
         Image fade = Canvas.Find("FadePanel").GetComponent<Image>();
         float darkest = 0;
         RunCutscene(() => darkest = Math.Max(darkest, fade.color.a));
         Assert.True(darkest >= 1);
         Assert.Equal(Color.clear, fade.color);
+        Assert.All(People, p => Assert.Equal(1, p.Npc.happinessLevel));
         Assert.True(Walks());
     }
 
