@@ -88,7 +88,7 @@ public class DayController : MonoBehaviour
         // Despawn npcs
         NPCScript[] npcs = FindObjectsOfType<NPCScript>();
         foreach(NPCScript npc in npcs)
-            Destroy(npc);
+            Destroy(npc.gameObject);
 
         // Night is instantly followed by a new day, so IncrementTime is re-entered from here.
         IncrementTime();
