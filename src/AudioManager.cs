@@ -116,9 +116,9 @@ public class AudioManager : MonoBehaviour
         // while stepping stays true.
         if(playerMove.walking) {
             if(!stepping) {
-                PlayStepSound();
                 routineRunning = true;
                 stepping = true;
+                PlayStepSound();
             }
         } else {
             if (stepping)
@@ -140,8 +140,9 @@ public class AudioManager : MonoBehaviour
     public void ToggleMusic(AudioClip theme)
     {
         // This stops every coroutine on this component, including the footstep chain, so a running
-        // fade is cut off before the new one begins.
+        // fade is cut off before the new one begins. Update starts the steps again while walking.
         StopAllCoroutines();
+        stepping = false;
         // Asking for the clip already playing does nothing, but the coroutines have still been
         // stopped above.
         if (backgroundSource.clip != theme)
@@ -192,9 +193,9 @@ public class AudioManager : MonoBehaviour
                 UIJournalMap.seenDesert = true;
                 BugSpawning.inPlains = false;
                 break;
-            // An empty surface plays nothing and starts no coroutine. Because stepping is still
-            // set true by Update, steps stay silent until the player stops and walks again.
+            // An empty surface plays nothing and starts no coroutine; Update tries again next frame.
             case "":
+                stepping = false;
                 return;
             default:
                 Debug.Log("could not parse sound surface (surface \"" + stepSurface + "\")");
