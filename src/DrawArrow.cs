@@ -42,13 +42,13 @@ public static class DrawArrow
         // degrees, so (1, 0) becomes about (-0.71, 0.71), a barb pointing back from the tip.
         right = Vector3.RotateTowards(direction, right, -2.3561945f, 0);
         Vector3 rightEnd = pos + direction;
-        // The barb is drawn 0.25 units long from the arrow tip at pos + direction.
-        Gizmos.DrawLine(rightEnd, rightEnd + right.normalized * 0.25f);
+        // The barb is drawn arrowHeadLength units long from the arrow tip at pos + direction.
+        Gizmos.DrawLine(rightEnd, rightEnd + right.normalized * arrowHeadLength);
 
         Vector3 left = new Vector3(-direction.y, direction.x);
         // Mirrors the right barb. For (1, 0) the result is about (-0.71, -0.71).
         left = Vector3.RotateTowards(direction, left, -2.3561945f, 0);
         Vector3 leftEnd = pos + direction;
-        Gizmos.DrawLine(leftEnd, leftEnd + left.normalized * 0.25f);
+        Gizmos.DrawLine(leftEnd, leftEnd + left.normalized * arrowHeadLength);
     }
 }
