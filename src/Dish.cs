@@ -138,9 +138,7 @@ public class Dish {
         } else if (biomeMajority == "Ice") {
             biome = "Chilled";
         } else {
-            // This value has a trailing space, so with the separator added later the name gets two
-            // spaces.
-            biome = "Familiar ";
+            biome = "Familiar";
         }
 
         flavor = GetFlavorName();

@@ -310,8 +310,8 @@ public class RestaurantTests : GameTest
     [InlineData("Plains_FalseFruit,Desert_Landfish,Desert_Lizard", "Scorched Umami Stew", 30, 20, 31, "Bowl_GreenSweetSalty")]
     [InlineData("Plains_SpicyRoot,Ice_SeaUrchin,Ice_CrystalManOWar", "Chilled Hot Filet", 20, 43, 20, "Bowl_PurpleSpicy")]
     [InlineData("Plains_RedMeteorChunk,Forest_Butterfly,Forest_Caterpillar", "Mystical Rich Critter Fritters", 30, 30, 33, "Bowl_PurpleAll")]
-    [InlineData("Plains_FalseFruit,Forest_Butterfly,Ice_SeaUrchin", "Familiar  Caramel Soup", 45, 13, 16, "Bowl_GreenSweet")]
-    [InlineData("Plains_FalseFruit,Plains_RedMeteorChunk,Forest_MagicMushroom,Desert_SandFish", "Familiar  Sriracha Salad", 48, 38, 20, "Bowl_BlueSweetSpicy")]
+    [InlineData("Plains_FalseFruit,Forest_Butterfly,Ice_SeaUrchin", "Familiar Caramel Soup", 45, 13, 16, "Bowl_GreenSweet")]
+    [InlineData("Plains_FalseFruit,Plains_RedMeteorChunk,Forest_MagicMushroom,Desert_SandFish", "Familiar Sriracha Salad", 48, 38, 20, "Bowl_BlueSweetSpicy")]
     public void ADishTakesItsNameFlavourAndBowlFromItsIngredients(string ingredients, string name, int sweet, int spicy, int salty, string bowl)
     {
         var dish = new Dish(ingredients.Split(',').Select(Ingredient.GetIngredient).ToArray());
