@@ -33,6 +33,7 @@ public abstract class FishBehavior : MonoBehaviour
         Wandering,
         Interested,
         Bit,
+        Retreating,
     }
 
     protected abstract IEnumerator Wandering(float delay);
@@ -103,9 +104,8 @@ public abstract class FishBehavior : MonoBehaviour
                 StartRetreat();
             }
 
-            // Only takes interest once the wandering coroutine has started; a retreating fish also
-            // has the flag set but its coroutine is not stored, so StopCoroutine here leaves
-            // Retreat running.
+            // Only takes interest once the wandering coroutine has started; a retreating fish is
+            // no longer Wandering, so it stays scared off.
             if (fishState == FishState.Wandering && coroutineIsRunning)
             {
                 lurePosition = collider.transform.position;
@@ -180,10 +180,15 @@ public abstract class FishBehavior : MonoBehaviour
     }
 
     /// <summary>
-    ///     Starts the retreat corountine
+    ///     Starts the retreat corountine, once per fish
     /// </summary>
     public void StartRetreat()
     {
+        if (fishState == FishState.Retreating)
+        {
+            return;
+        }
+
         // Removes the body trigger so the fleeing fish cannot hit the lure again; TurnOnCollider
         // is not rerun.
         Destroy(GetComponent<BoxCollider2D>());
@@ -195,7 +200,7 @@ public abstract class FishBehavior : MonoBehaviour
         lurePosition = Lure.transform.position;
         // Points right toward the lure so pushing along -right moves away from it.
         transform.right = lurePosition - (Vector2)transform.position;
-        fishState = FishState.Wandering;
+        fishState = FishState.Retreating;
         coroutineIsRunning = true;
 
         StartCoroutine(Retreat());
@@ -270,9 +275,9 @@ public abstract class FishBehavior : MonoBehaviour
         if (Input.GetButton("Interact"))
         {
             MinigameRegion.AddIngredient(GetComponent<Resource>().ID);
-            StartCoroutine(WaitAndPlaySuccess());
-            // Unloads the whole minigame scene; the success sound coroutine runs on this object
-            // and may end with the unload.
+            // The success sound waits on the player, since unloading the whole minigame scene
+            // ends this object's coroutines.
+            MinigameRegion.player.GetComponent<InteractionScript>().StartCoroutine(WaitAndPlaySuccess());
             SceneManager.UnloadSceneAsync(gameObject.scene);
         }
         else
