@@ -32,7 +32,8 @@ public class FishSpawner : MonoBehaviour
     {
         sr = GetComponent<SpriteRenderer>();
         StartCoroutine(FishSpawning());
-        sr.sprite = null;
+        // Hidden but keeps its sprite, whose bounds give the spawn heights.
+        sr.color = Color.clear;
         // Reset on each scene load because the static count outlives the previous minigame.
         FishCount = 0;
     }
