@@ -17,6 +17,7 @@ public class InteractionScript : MonoBehaviour
 
     private bool canInteract;
     private bool journalActive;
+    private bool casting;
 
     
     private InventoryController inventory;
@@ -123,10 +124,12 @@ public class InteractionScript : MonoBehaviour
             other.GetComponent<NPCScript>().StartTalking();
         }
 
-        if (other.tag == "Water")
+        // A cast in progress ignores further Interact at the water.
+        if (other.tag == "Water" && !casting)
         {
             if (OnFishStart != null)
             {
+                casting = true;
                 anim.SetTrigger("casting");
                 StartCoroutine(FishStart());
             }
@@ -165,6 +168,7 @@ public class InteractionScript : MonoBehaviour
 		AudioLibrary.Play(AudioName.FishCast);
 
 		yield return new WaitForSeconds(halfCastTime);
+		casting = false;
 		// If every listener unsubscribes during the wait, OnFishStart is null here and the call
 		// throws.
 		OnFishStart();
