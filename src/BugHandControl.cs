@@ -92,8 +92,12 @@ public class BugHandControl : MonoBehaviour
                 // hand rises.
                 if (escapeBug) //animation for bug running away
                 {
-                    source.clip = bugSoundRun;
-                    source.Play();
+                    // Started only when not already playing, not every frame, so it plays through.
+                    if (source.clip != bugSoundRun || !source.isPlaying)
+                    {
+                        source.clip = bugSoundRun;
+                        source.Play();
+                    }
                     // Moves along the bug's own up axis, which its rotation aligns with its
                     // heading.
                     bug.transform.Translate(0, Time.deltaTime * 5, 0);
@@ -327,9 +331,10 @@ public class BugHandControl : MonoBehaviour
         }
         else if (hand.transform.position.z <= handStartPosition)
         {
-            // Resets to the stored scale because repeated multiplying by shrink and grow does not
-            // land exactly on it.
+            // Resets hand and shadow to their stored scales because repeated multiplying by shrink
+            // and grow does not land exactly on them.
             hand.transform.localScale = handStartSize;
+            shadow.transform.localScale = ShadowSize;
             hand.transform.position = new Vector3(shadow.transform.position.x,
                                                 shadow.transform.position.y,
                                                 handStartPosition);
@@ -386,7 +391,7 @@ public class BugHandControl : MonoBehaviour
         source.clip = bugSoundSquish;
         source.Play();
 
-        if (hand.transform.position.z > shadow.transform.position.z - 1 && hand.transform.position.z < shadow.transform.position.z - 2.9f)
+        if (hand.transform.position.z < shadow.transform.position.z - 1 && hand.transform.position.z > shadow.transform.position.z - 2.9f)
         {
             hand.transform.position = new Vector3(shadow.transform.position.x,
                                             shadow.transform.position.y,
