@@ -58,9 +58,9 @@ public class BugSpawning : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The check uses <=, so the count can reach maxBug + 1; the next attempt waits 3 seconds
-        // regardless of spawnRate.
-        if (Time.time >= time && bugNumber <= maxBug && !pauseSpawning)
+        // Waits out the load buffer; the count stays at most maxBug, with an attempt every
+        // spawnRate seconds.
+        if (Time.time >= time && bugNumber < maxBug && !pauseSpawning && !notLoading)
         {
             if (Random.value < .9f)
             {
@@ -68,7 +68,7 @@ public class BugSpawning : MonoBehaviour
                 bugNumber++;
             }
 
-            time = Time.time + 3f;
+            time = Time.time + spawnRate;
         }
     }
 
