@@ -58,9 +58,12 @@ public class MinigameRegion : MonoBehaviour
 
     protected IEnumerator SetActiveScene(string sceneName)
     {
-        // Made active after a fixed wait rather than on load completion; if loading takes longer,
-        // GetSceneByName finds no valid scene.
+        // Made active after a fixed wait, and later if loading takes longer than that.
         yield return new WaitForSeconds(GameLoadBuffer);
+        while (!SceneManager.GetSceneByName(sceneName).isLoaded)
+        {
+            yield return null;
+        }
 
         SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
     }
