@@ -140,6 +140,20 @@ public class MinigameTests : GameTest
     }
 
     [Fact]
+    public void InteractAgainWhileCastingCastsOnce()
+    {
+        StandAtTheWater(1);
+        Enter(GameObject.Find("FishingRegion"), Player);
+        Scenes.Press("Interact");
+        Scenes.Frames(10);
+        Scenes.Press("Interact");
+        Scenes.Frames(100);
+
+        Assert.True(Loaded("FishingMinigame"));
+        Assert.Single(Object.FindObjectsOfType<Lure>());
+    }
+
+    [Fact]
     public void InteractAtTheWaterAfterLeavingTheRegionOnlySaysSo()
     {
         StandAtTheWater(1);
@@ -167,7 +181,9 @@ public class MinigameTests : GameTest
 
     [Theory]
     [InlineData("fast lure")]
+    [InlineData("fast lure stays")]
     [InlineData("lure leaves")]
+    [InlineData("lure comes back")]
     [InlineData("missed bite")]
     public void AScaredFishFadesAwayAndIsCountedOff(string cause)
     {
@@ -175,14 +191,21 @@ public class MinigameTests : GameTest
         FishBehavior fish = FirstFish();
         float difficulty = ((Fish)fish.GetComponent<Resource>().GetIngredient()).Difficulty;
         Collider2D lure = Lure.GetComponent<Collider2D>();
-        if (cause == "fast lure")
+        if (cause.StartsWith("fast lure"))
         {
             Host.SetAxis("Vertical", -1);
             Assert.True(Until(() => lure.GetComponent<Rigidbody2D>().velocity.magnitude > difficulty, 200));
         }
         fish.SendMessage("OnTriggerEnter2D", lure);
+        // The fast lure stays in the zone for a few physics steps, then leaves.
+        for (int i = 0; i < 5 && cause == "fast lure stays"; i++)
+        {
+            Scenes.Frames(1);
+            fish.SendMessage("OnTriggerStay2D", lure);
+        }
         Host.SetAxis("Vertical", 0);
-        if (cause == "lure leaves") fish.SendMessage("OnTriggerExit2D", lure);
+        if (cause != "fast lure" && cause != "missed bite") fish.SendMessage("OnTriggerExit2D", lure);
+        if (cause == "lure comes back") fish.SendMessage("OnTriggerEnter2D", lure);
         if (cause == "missed bite")
         {
             SpriteRenderer bobber = lure.GetComponent<SpriteRenderer>();
@@ -190,10 +213,13 @@ public class MinigameTests : GameTest
             Assert.True(Until(() => bobber.color.Equals(Color.white), 100));
         }
 
-        // It turns away at once and fades out over about three seconds.
+        // It turns away at once (it swims toward its -right) and fades out over about three seconds.
         SpriteRenderer scales = fish.GetComponent<SpriteRenderer>();
         Scenes.Frames(1);
         Assert.True(scales.color.a < 1);
+        Vector3 heading = fish.transform.right, toLure = Lure.transform.position - fish.transform.position;
+        Assert.True(heading.x * toLure.x + heading.y * toLure.y > 0);
+        float from = Time.time;
         float alpha = 1;
         int count = FishSpawner.FishCount;
         for (int i = 0; i < 200 && fish; i++)
@@ -204,6 +230,7 @@ public class MinigameTests : GameTest
         }
 
         Assert.False(fish);
+        Assert.True(Time.time - from > 2.5f);
         Assert.True(alpha <= 0);
         Assert.Equal(count - 1, FishSpawner.FishCount);
         Assert.All(Names(Inventory), Assert.Null);
@@ -343,6 +370,7 @@ public class MinigameTests : GameTest
     {
         GameObject bug = StartBugGame(1, name);
         BugHandControl hand = Find<BugHandControl>();
+        Vector3 shadow = hand.shadow.transform.localScale;
         Hold(keys, true);
         Scenes.Frames(1);
         hand.SendMessage("OnTriggerStay2D", bug.GetComponent<Collider2D>());
@@ -358,6 +386,7 @@ public class MinigameTests : GameTest
         Scenes.Frames(60);
 
         Assert.Equal(keys.Length, closed);
+        Assert.Equal(shadow, hand.shadow.transform.localScale);
         Assert.Equal(outcome == "escape" || outcome == "nothing", runsOff);
         Assert.Equal(outcome == "squish" ? "squish bug" : outcome == "escape" ? "bug running" : null, sound);
         Assert.Equal(outcome != "nothing", gone);
