@@ -124,7 +124,7 @@ public class Selector : MonoBehaviour
             barIndex = 0;
             invIndex = 0;
         }
-        else if (index < barIndex)
+        else if (index > -1 && index < barIndex)
         {
             barIndex--;
         }
