@@ -94,9 +94,9 @@ public class BasicConversation : MonoBehaviour
                 voice = target.npcVoice;
 
             if (target != null)
-                portrait = Resources.Load<Sprite>($"Sprites/NPCs/Portraits/" + npc.name);
+                portrait = Resources.Load<Sprite>("Sprites/NPCs/Portraits/" + npc.name);
             else
-                portrait = Resources.Load<Sprite>($"{"Sprites/NPCs/NPC_"}{npc.spriteId}");
+                portrait = Resources.Load<Sprite>("Sprites/NPCs/NPC_" + npc.spriteId);
         }
 
         EDialogueSpeed speed = EDialogueSpeed.Medium;

@@ -12,7 +12,7 @@ public class EventDialogue : EventBase
 
 		// Each dialogue file is loaded from a folder named after the cutscene and a file named
 		// after the number.
-		string cutscenePath = string.Concat(new object[] { "Dialogue/Cutscenes/", cutsceneName, "/", dialogueNumber });
+		string cutscenePath = "Dialogue/Cutscenes/" + cutsceneName + "/" + dialogueNumber;
 		TextAsset script = Resources.Load<TextAsset>(cutscenePath);
 		string[] lines = script.text.Split(new[] { '\n' }, System.StringSplitOptions.RemoveEmptyEntries);
 
@@ -44,7 +44,7 @@ public class EventDialogue : EventBase
                 }
                 if(mainNpc != null)
                 {
-                    portrait = Resources.Load<Sprite>(string.Concat(new object[] { "Sprites/NPCs/Portraits/", npcName }));
+                    portrait = Resources.Load<Sprite>("Sprites/NPCs/Portraits/" + npcName);
                     voice = mainNpc.npcVoice;
                 }
             }

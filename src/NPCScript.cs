@@ -46,7 +46,7 @@ public class NPCScript : MonoBehaviour
         gameObject.name = Npc.name;
         // The world sprite is looked up by spriteId, so every NPC needs a matching "NPC_<id>"
         // sprite under Resources.
-        GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>($"{"Sprites/NPCs/NPC_"}{Npc.spriteId}");
+        GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>("Sprites/NPCs/NPC_" + Npc.spriteId);
         // Only main NPCs get an animator controller, loaded by name from AnimationPath.
         if(NPC.IsMainNpc(Npc.name))
             GetComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>(AnimationPath + Npc.name);
@@ -82,9 +82,9 @@ public class NPCScript : MonoBehaviour
                         target = SaveAndLoad.data.GetNPC(Npc.name);
                     }
                     if(target != null) {
-                        sprite = Resources.Load<Sprite>($"Sprites/NPCs/Portraits/" + Npc.name);
+                        sprite = Resources.Load<Sprite>("Sprites/NPCs/Portraits/" + Npc.name);
                     } else {
-                        sprite = Resources.Load<Sprite>($"{"Sprites/NPCs/NPC_"}{Npc.spriteId}");
+                        sprite = Resources.Load<Sprite>("Sprites/NPCs/NPC_" + Npc.spriteId);
                     }
                 }
 
