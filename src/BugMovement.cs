@@ -156,11 +156,11 @@ public class BugMovement : MonoBehaviour
             // Atan gives -90 to 90 degrees; the offsets map the heading to 0-360, e.g. (-1,1)
             // gives -45+180 = 135.
             if (d.x > 0 && d.y < 0)
-            angle = Mathf.Atan(d.y/d.x) * (57.29578f) + 360;
+            angle = Mathf.Atan(d.y/d.x) * Mathf.Rad2Deg + 360;
             else if (d.x < 0)
-            angle = Mathf.Atan(d.y/d.x) * (57.29578f) + 180;
+            angle = Mathf.Atan(d.y/d.x) * Mathf.Rad2Deg + 180;
             else{
-            angle = Mathf.Atan(d.y/d.x) * (57.29578f);
+            angle = Mathf.Atan(d.y/d.x) * Mathf.Rad2Deg;
             }
 
             // The bug sprite faces up, so 90 degrees is subtracted to align it with the heading.

@@ -283,7 +283,7 @@ public abstract class FishBehavior : MonoBehaviour
         else
         {
             AudioLibrary.Play(AudioName.FishFail);
-            Lure.GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 1f);
+            Lure.GetComponent<SpriteRenderer>().color = Color.white;
             StartRetreat();
         }
     }
