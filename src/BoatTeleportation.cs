@@ -8,19 +8,19 @@ public class BoatTeleportation : MonoBehaviour
     /// </summary>
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        GameObject gameObject = collision.gameObject;
+        GameObject other = collision.gameObject;
 
-        if (gameObject.tag == "Player")
+        if (other.tag == "Player")
         {
             // Uses this object's own name to pick the destination, so each boat must keep its
             // exact scene name.
             if (name == "PlainsBoat")
             {
-                gameObject.transform.position = GameObject.Find("IceBoat").transform.position + new Vector3(0f, -3f, 0f);
+                other.transform.position = GameObject.Find("IceBoat").transform.position + new Vector3(0f, -3f, 0f);
             }
             else if (name == "IceBoat")
             {
-                gameObject.transform.position = GameObject.Find("PlainsBoat").transform.position + new Vector3(0f, 3f, 0f);
+                other.transform.position = GameObject.Find("PlainsBoat").transform.position + new Vector3(0f, 3f, 0f);
             }
         }
     }

@@ -24,7 +24,7 @@ public class BugSpawning : MonoBehaviour
     public static Vector2 maxBounds, minBounds;
     public static int bugNumber;
     float time;
-    private bool notLoading = true;
+    private bool loading = true;
 
     public static SpriteRenderer sr;
 
@@ -48,10 +48,10 @@ public class BugSpawning : MonoBehaviour
 
     IEnumerator bugSpawning()
     {
-        while (notLoading)
+        while (loading)
         {
             yield return new WaitForSeconds(MinigameRegion.GameLoadBuffer);
-            notLoading = false;
+            loading = false;
         }
     }
 
@@ -60,7 +60,7 @@ public class BugSpawning : MonoBehaviour
     {
         // Waits out the load buffer; the count stays at most maxBug, with an attempt every
         // spawnRate seconds.
-        if (Time.time >= time && bugNumber < maxBug && !pauseSpawning && !notLoading)
+        if (Time.time >= time && bugNumber < maxBug && !pauseSpawning && !loading)
         {
             if (Random.value < .9f)
             {
