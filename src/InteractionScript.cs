@@ -68,7 +68,7 @@ public class InteractionScript : MonoBehaviour
 
             // Only colliders on the "Interactable" layer are hit, and only the first one along the
             // cast is used.
-            hit = Physics2D.BoxCast((Vector2)coll.transform.position, size, 0f, direction,
+            hit = Physics2D.BoxCast(coll.transform.position, size, 0f, direction,
                                                                    interactDistance,
                                                                    LayerMask.GetMask("Interactable"));
             if (hit.collider != null)
